@@ -89,7 +89,7 @@ public class Item_Spawn : MonoBehaviour
 					if(count>0)id += 1;
 					else enabled = false;
 				}
-				else if(id<item.ConRev[0].TimeCheck.Length -1) id += 1;
+				else if(id<item.ConRev[number].TimeCheck.Length -1) id += 1;
 				else enabled = false;
 
 				if(id>=item.ConRev[number].TimeCheck.Length -1)enabled = false;
@@ -107,7 +107,7 @@ public class Item_Spawn : MonoBehaviour
 					if(count>0)id += 1;
 					else enabled = false;
 				}
-				else if(id<item.Hook[0].TimeCheck.Length -1) id += 1;
+				else if(id<item.Hook[number].TimeCheck.Length -1) id += 1;
 				else enabled = false;
 
 				if(id>=item.Hook[number].TimeCheck.Length -1)enabled = false;
@@ -124,7 +124,7 @@ public class Item_Spawn : MonoBehaviour
 					Wp.Bird_spawn(item.Bird[number].Way,item.Bird[number].Speed);
 					enabled = false;
 				}
-				else if(id<item.Bird[0].TimeCheck.Length -1) id += 1;
+				else if(id<item.Bird[number].TimeCheck.Length -1) id += 1;
 				else enabled = false;
 
 				if(id>=item.Bird[number].TimeCheck.Length -1)enabled = false;

@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using QuickPool;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game through the example's scenes and plays it as a player would.</summary>
+static class Play
+{
+	public static void Start(string scene, int level = 1) => Scenes.Start(scene, level);
+
+	/// <summary>Game_Play on a level, through its tutorial when it has one, until the countdown says Go.</summary>
+	public static void Level(int level)
+	{
+		Start("Game_Play", level);
+		Until(() => Named("Tutorial") is GameObject t && t.activeInHierarchy || !StartGame_countdown.Game_Pause, 5);
+		if (StartGame_countdown.Game_Pause) Click("Tutorial");
+		Until(() => !StartGame_countdown.Game_Pause, 6);
+	}
+
+	public static T Find<T>() where T : Component => Host.Objects.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c);
+	public static GameObject Named(string name) => Host.Objects.FirstOrDefault(g => g.name == name);
+	public static System.Collections.Generic.IEnumerable<GameObject> Spawned(string prefab)
+		=> Host.Objects.Where(g => g.name.StartsWith(prefab) && g.name.EndsWith("(Clone)"));
+	public static bool Logged(string text) => Host.Lines.Any(l => l.EndsWith(text));
+	public static void Click(string name) => Program.Play(new[] { "0", "click", name });
+
+	public static void Until(Func<bool> done, float seconds)
+	{
+		for (int i = (int)(seconds * 60); i > 0 && !done(); i--) Host.Step();
+		Assert.True(done(), "not within " + seconds + " s");
+	}
+
+	/// <summary>Moves the player with the axis until it stands under x.</summary>
+	public static void Steer(Func<float> x, float seconds = 3)
+	{
+		var p = Find<Player>().transform;
+		Until(() =>
+		{
+			Input.horizontal = Math.Clamp((x() - p.position.x) * 5, -1, 1);
+			return Math.Abs(x() - p.position.x) < 0.05f;
+		}, seconds);
+		Input.horizontal = 0;
+	}
+
+	/// <summary>Food of the Game_Play scene's kind put into the player's mouth.</summary>
+	public static GameObject Feed(int kind)
+	{
+		var at = Find<Player>().transform.position + new Vector3(0, 0.5f);
+		var food = Find<Wave_Point>().food[kind].Spawn(at, Quaternion.identity);
+		Host.Run(2 / 60f);
+		return food;
+	}
+}
