@@ -69,7 +69,9 @@ public static class Scenes
 		for (int i = 0; i < items.Length; i++)
 		{
 			items[i] = Make(i == 0 ? "Clock" : "ConRev", "PowerUp");
-			items[i].AddComponent<CircleCollider2D>().radius = 0.3f;
+			var circle = items[i].AddComponent<CircleCollider2D>();
+			circle.radius = 0.3f;
+			circle.isTrigger = true;
 			items[i].AddComponent<power_up>().State = (power_up.state)i;
 			items[i].AddComponent<End_Point>();
 			Host.Prefab(items[i]);

@@ -33,14 +33,18 @@ static class Play
 		Assert.True(done(), "not within " + seconds + " s");
 	}
 
-	/// <summary>Moves the player with the axis until it stands under x.</summary>
+	/// <summary>Moves the player with the axis until it stands under x; reversed controls flip the axis.</summary>
 	public static void Steer(Func<float> x, float seconds = 3)
 	{
 		var p = Find<Player>().transform;
+		float sign = 1, last = float.MaxValue;
 		Until(() =>
 		{
-			Input.horizontal = Math.Clamp((x() - p.position.x) * 5, -1, 1);
-			return Math.Abs(x() - p.position.x) < 0.05f;
+			float d = Math.Clamp(x(), -2.25f, 2.25f) - p.position.x;
+			if (Math.Abs(d) > last + 1e-4f) sign = -sign;
+			last = Math.Abs(d);
+			Input.horizontal = sign * Math.Clamp(d * 2.5f, -1, 1);
+			return last < 0.05f;
 		}, seconds);
 		Input.horizontal = 0;
 	}
