@@ -73,11 +73,11 @@ public class LevelTests
 		Start("Game_Play", 1);
 		var player = Find<Player>();
 		int target = player.wp.fw.lc[0].Number;
-		while (player.Score < target) Feed(4);
+		FeedUntil(4, () => player.Score >= target);
 		Assert.Equal(3, player.star_unlock);
 		Assert.True(player.star3_anim.enabled);
 		Host.Run(3);
-		while (player.Score > target * 0.7f) Feed(0);
+		FeedUntil(0, () => player.Score <= target * 0.7f);
 		Host.Run(3);
 		Assert.Equal(1, player.star_unlock);
 		Assert.Equal(Color.black, player.star_2.color);
@@ -88,7 +88,7 @@ public class LevelTests
 	{
 		Level(2);
 		var player = Find<Player>();
-		while (player.food_fake.fillAmount < 1) Feed(4);
+		FeedUntil(4, () => player.food_fake.fillAmount >= 1);
 		Until(() => Logged("Win_text: Level 2 Complete"), 30);
 		Assert.True(Logged("ad shown"));
 		Assert.True(Logged("sound stops: music"));
@@ -118,7 +118,7 @@ public class LevelTests
 		Level(5);
 		PlayerPrefs.SetInt("Lvl5", 4);
 		var player = Find<Player>();
-		while (player.food_fake.fillAmount < 1) Feed(4);
+		FeedUntil(4, () => player.food_fake.fillAmount >= 1);
 		Until(() => Logged("Win_text: Level 5 Complete"), 40);
 		Assert.Equal(1, PlayerPrefs.GetInt("temp_House_Num"));
 		Assert.Equal(0, PlayerPrefs.GetInt("temp_Level_Num"));

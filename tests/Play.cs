@@ -57,4 +57,10 @@ static class Play
 		Host.Run(2 / 60f);
 		return food;
 	}
+
+	public static void FeedUntil(int kind, Func<bool> done)
+	{
+		for (int i = 0; i < 100 && !done(); i++) Feed(kind);
+		Assert.True(done());
+	}
 }

@@ -11,6 +11,11 @@ namespace UnityEngine
 		public bool isTrigger;
 		public Vector2 offset;
 		internal Vector2 center => (Vector2)transform.position + offset;
+		internal override bool Message(string method, object value = null)
+		{
+			if (method == "OnDisable") Physics2D.touching.RemoveWhere(p => p.Item1 == this || p.Item2 == this);
+			return false;
+		}
 		internal virtual Vector2 half => Vector2.zero;
 		internal virtual float radius2D => -1;
 		/// <summary>Whether a circle (a point when r is 0) touches this collider.</summary>
@@ -71,7 +76,7 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+		internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
 		static List<Collider2D> Colliders(int mask = -1) => Host.Objects.Where(g => g.activeInHierarchy && (mask & (1 << g.layer)) != 0)
 			.SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
