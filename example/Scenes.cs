@@ -46,7 +46,7 @@ public static class Scenes
 	{
 		var fw = Resources.Load<foodWave>("foodWave");
 		var check = Resources.Load<itemCheck>("itemCheck");
-		var cam = Make("Main Camera", y: 0);
+		var cam = Make("Main Camera");
 		cam.transform.position = new Vector3(0, 0, -10);
 		cam.AddComponent<Camera>();
 		cam.AddComponent<OnTouch>();
@@ -118,6 +118,7 @@ public static class Scenes
 		wp.hook = hook;
 		wp.bird = bird;
 		wp.t_count = Make("Time").AddComponent<Text>();
+		wp.t_count.color = new Color(1, 1, 1, 0);
 		var first = new[] { check.Clock[0].Level, check.ConRev[0].Level, check.Hook[0].Level, check.Bird[0].Level };
 		for (int i = 0; i < first.Length; i++)
 		{

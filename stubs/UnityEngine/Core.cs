@@ -307,9 +307,10 @@ namespace UnityEngine
 		{
 			if (!g) return;
 			g.transform.parent?.children.Remove(g.transform);
-			foreach (var x in Tree(g).ToList())
+			var tree = Tree(g).ToList();
+			foreach (var x in tree.Where(x => x.activeInHierarchy).ToList()) Sleep(x);
+			foreach (var x in tree)
 			{
-				if (x.activeInHierarchy) Sleep(x);
 				x.destroyed = true;
 				foreach (var c in x.components) c.destroyed = true;
 				scene.Remove(x);
