@@ -50,12 +50,11 @@ static class Play
 	}
 
 	/// <summary>Food of the Game_Play scene's kind put into the player's mouth.</summary>
-	public static GameObject Feed(int kind)
+	public static void Feed(int kind)
 	{
 		var at = Find<Player>().transform.position + new Vector3(0, 0.5f);
-		var food = Find<Wave_Point>().food[kind].Spawn(at, Quaternion.identity);
+		Find<Wave_Point>().food[kind].Spawn(at, Quaternion.identity);
 		Host.Run(2 / 60f);
-		return food;
 	}
 
 	public static void FeedUntil(int kind, Func<bool> done)
