@@ -178,6 +178,7 @@ public class Boss : MonoBehaviour
 					int r = Random.Range(0,30)%3;
 					if(r == 0)Score-=1;
 					else Score -= 2;
+					if(Score<0)Score=0;
 					State = state.score_down;
 				}
 			}

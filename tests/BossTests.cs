@@ -1,3 +1,4 @@
+using QuickPool;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -25,5 +26,20 @@ public class BossTests
 		Click("Next");
 		Host.Step();
 		Assert.True(Logged("scene About"));
+	}
+
+	[Fact]
+	public void Bad_food_never_takes_the_boss_below_zero()
+	{
+		Level(25);
+		var b = Find<Boss>();
+		var bad = Find<Wave_Point>().food[0];
+		for (int i = 0; i < 10; i++)
+		{
+			b.Score = 1;
+			bad.Spawn(b.transform.position + new Vector3(0, 0.5f), Quaternion.identity);
+			Host.Run(2 / 60f);
+			Assert.Equal(0, b.Score);
+		}
 	}
 }
