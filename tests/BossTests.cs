@@ -1,4 +1,3 @@
-using QuickPool;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -33,12 +32,10 @@ public class BossTests
 	{
 		Level(25);
 		var b = Find<Boss>();
-		var bad = Find<Wave_Point>().food[0];
 		for (int i = 0; i < 10; i++)
 		{
 			b.Score = 1;
-			bad.Spawn(b.transform.position + new Vector3(0, 0.5f), Quaternion.identity);
-			Host.Run(2 / 60f);
+			Feed(0, b.transform);
 			Assert.Equal(0, b.Score);
 		}
 	}

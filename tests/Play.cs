@@ -49,10 +49,10 @@ static class Play
 		Input.horizontal = 0;
 	}
 
-	/// <summary>Food of the Game_Play scene's kind put into the player's mouth.</summary>
-	public static void Feed(int kind)
+	/// <summary>Food of the Game_Play scene's kind put into the player's mouth, or the given one's.</summary>
+	public static void Feed(int kind, Transform mouth = null)
 	{
-		var at = Find<Player>().transform.position + new Vector3(0, 0.5f);
+		var at = (mouth != null ? mouth : Find<Player>().transform).position + new Vector3(0, 0.5f);
 		Find<Wave_Point>().food[kind].Spawn(at, Quaternion.identity);
 		Host.Run(2 / 60f);
 	}
