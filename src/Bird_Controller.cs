@@ -125,7 +125,7 @@ public class Bird_Controller : MonoBehaviour
 		A_source.Play();
 		if(Hp<=0)
 		{
-			GameObject go = Instantiate(Box,transform.position,Quaternion.identity) as GameObject;
+			Instantiate(Box,transform.position,Quaternion.identity);
 			animator.SetTrigger("flyout");
 			// Speed was already signed by direction; -3.5 reverses it, and RunAway reads only its
 			// sign.
