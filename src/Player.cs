@@ -637,7 +637,7 @@ public class Player : MonoBehaviour {
     {
         star_animation_start = true;
         // Counts the shown score up from count_score to Total_score over 2 seconds.
-        DOTween.To(() => count_score, x => count_score = x, (float)Total_score, 2).SetDelay(0.5f).SetEase(Ease.InOutSine).OnUpdate(()=>
+        DOTween.To(() => count_score, x => count_score = x, Total_score, 2).SetDelay(0.5f).SetEase(Ease.InOutSine).OnUpdate(()=>
         {
             High_score.text = count_score.ToString("f0");
         });
