@@ -26,7 +26,7 @@ public class Map_Cloud : MonoBehaviour
             // Each cloud respawns at x = -420 with a random height; clouds are reused in turn.
             Cloud[Cloud_id].anchoredPosition = new Vector2(-420, Random.Range(75, 2500));
             // Integer range again: 5 to 19 seconds until the next cloud.
-            cloud_time = Random.Range(5, 20); ;
+            cloud_time = Random.Range(5, 20);
             if(Cloud_id < Cloud.Length - 1)
             {
                 Cloud_id += 1;
